@@ -1,0 +1,16 @@
+using System.Activities.Presentation.Model;
+using System.Linq.Expressions;
+using System.Windows;
+using TALDAVIO.Podio.Activities.Design.Services;
+
+namespace TALDAVIO.Podio.Activities.Design.Designers
+{
+    public partial class GetAppsInWorkspaceDesigner
+    {
+        public GetAppsInWorkspaceDesigner()
+        {
+            // Loads the layout from the paired XAML; without this call the editor stays blank.
+            InitializeComponent();
+        }
+    }
+}
