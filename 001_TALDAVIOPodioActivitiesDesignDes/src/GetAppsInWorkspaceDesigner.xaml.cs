@@ -1,7 +1,6 @@
 using System.Activities.Presentation.Model;
 using System.Linq.Expressions;
 using System.Windows;
-using TALDAVIO.Podio.Activities.Design.Services;
 
 namespace TALDAVIO.Podio.Activities.Design.Designers
 {
