@@ -50,9 +50,8 @@ namespace System.Activities
             result.AsyncWaitHandle.WaitOne();
             EndExecute(context, result);
 
-            return ArgumentProperties()
-                .Where(p => p.PropertyType.GetGenericTypeDefinition() == typeof(OutArgument<>))
-                .ToDictionary(p => p.Name, p => context.Values.TryGetValue(arguments[p.Name], out var value) ? value : null);
+            return arguments.Where(a => a.Value.GetType().GetGenericTypeDefinition() == typeof(OutArgument<>))
+                .ToDictionary(a => a.Key, a => context.Values.TryGetValue(a.Value, out var value) ? value : null);
         }
 
         private IEnumerable<PropertyInfo> ArgumentProperties()
